@@ -1,0 +1,31 @@
+using UnityEngine.UI;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Selects the given object on the first vertical input so keyboard navigation has a starting
+/// point.
+/// </summary>
+public class NavigateInputVertical : MonoBehaviour
+{
+    public EventSystem eventSystem;
+    public GameObject selectedObject;
+
+    private bool buttonSelected;
+
+    private void Update()
+    {
+        if (Input.GetAxisRaw("Vertical") != 0 && buttonSelected == false)
+        {
+            eventSystem.SetSelectedGameObject(selectedObject);
+            // Prevents reselecting every frame; OnDisable clears it so reopening the menu selects
+            // again.
+            buttonSelected = true;
+        }
+    }
+
+    private void OnDisable()
+    {
+        buttonSelected = false;
+    }
+}
