@@ -137,7 +137,7 @@ namespace UnityEngine
         }
     }
 
-    public class Coroutine
+    internal class Coroutine
     {
         internal readonly IEnumerator routine;
         internal int frame;
