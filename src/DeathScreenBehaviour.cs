@@ -42,7 +42,7 @@ public class DeathScreenBehaviour : MonoBehaviour
             float elapsed = Time.unscaledTime - start;
             // Each loop only ends when alpha reaches exactly 1, which needs the clamped factor to
             // reach 1 so the lerp lands on the target.
-            float normalisedTime = Mathf.Clamp( elapsed / alphaFadeSeconds * Time.unscaledDeltaTime, 0, 1 );
+            float normalisedTime = Mathf.Clamp( elapsed / alphaFadeSeconds, 0, 1 );
 
             cg.alpha = Mathf.Lerp( cg.alpha, 1, normalisedTime );
 
@@ -53,7 +53,7 @@ public class DeathScreenBehaviour : MonoBehaviour
         while ( black.alpha != 1 )
         {
             float elapsed = Time.unscaledTime - start;
-            float normalisedTime = Mathf.Clamp( elapsed / alphaFadeSeconds * Time.unscaledDeltaTime, 0, 1 );
+            float normalisedTime = Mathf.Clamp( elapsed / alphaFadeSeconds, 0, 1 );
 
             black.alpha = Mathf.Lerp( black.alpha, 1, normalisedTime );
 
@@ -64,7 +64,7 @@ public class DeathScreenBehaviour : MonoBehaviour
         while ( context.alpha != 1 )
         {
             float elapsed = Time.unscaledTime - start;
-            float normalisedTime = Mathf.Clamp( elapsed / alphaFadeSeconds * Time.unscaledDeltaTime, 0, 1 );
+            float normalisedTime = Mathf.Clamp( elapsed / alphaFadeSeconds, 0, 1 );
 
             context.alpha = Mathf.Lerp( context.alpha, 1, normalisedTime );
 
@@ -75,7 +75,7 @@ public class DeathScreenBehaviour : MonoBehaviour
         while ( panel.alpha != 1 )
         {
             float elapsed = Time.unscaledTime - start;
-            float normalisedTime = Mathf.Clamp( elapsed / alphaFadeSeconds * Time.unscaledDeltaTime, 0, 1 );
+            float normalisedTime = Mathf.Clamp( elapsed / alphaFadeSeconds, 0, 1 );
 
             panel.alpha = Mathf.Lerp( panel.alpha, 1, normalisedTime );
 
@@ -95,7 +95,7 @@ public class DeathScreenBehaviour : MonoBehaviour
         while ( Time.timeScale != 0 )
         {
             float elapsed = Time.unscaledTime - start;
-            float normalisedTime = Mathf.Clamp( elapsed / alphaFadeSeconds * Time.unscaledDeltaTime, 0, 1 );
+            float normalisedTime = Mathf.Clamp( elapsed / alphaFadeSeconds, 0, 1 );
 
             Time.timeScale = Mathf.Lerp( Time.timeScale, 0, normalisedTime );
 

@@ -43,6 +43,10 @@ public class HealthGUI : MonoBehaviour {
                     break;
             }
         }
+
+        // Draws the digits at once, since no event may arrive before the first change.
+        hp = Mathf.CeilToInt(player.PlayerHealth);
+        UpdateHP();
     }
 
     // PlayerHealth PropertyChanged event

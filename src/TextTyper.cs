@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
@@ -161,15 +162,15 @@ public class TextTyper : MonoBehaviour
                         switch (modifier)
                         {
                             case "delay":
-                                // float.Parse uses the current culture and throws on text that
+                                // Codes use a dot on any locale; float.Parse throws on text that
                                 // isn't a number, which stops the coroutine with the panel still
                                 // visible.
-                                float tmpDelay = float.Parse(value);
+                                float tmpDelay = float.Parse(value, CultureInfo.InvariantCulture);
                                 this.letterPause = tmpDelay;
                                 break;
 
                             case "endDelay":
-                                float tmpEndDelay = float.Parse(value);
+                                float tmpEndDelay = float.Parse(value, CultureInfo.InvariantCulture);
                                 this.endDelay = tmpEndDelay;
                                 break;
                             default:

@@ -27,14 +27,14 @@ public class WinScreenBehaviour : MonoBehaviour {
     {
         activated = true;
         float start = Time.unscaledTime;
-        // Each loop lerps toward 1 by a fraction that grows with elapsed time; with 0.1 seconds
-        // and a 60 fps frame, after 0.05 seconds the step is 0.05/0.1*0.0167, about 0.008.
+        // Each loop lerps toward 1 by a fraction that grows with elapsed time and reaches 1 after
+        // alphaFadeSeconds.
         while (cg.alpha != 1)
         {
             float elapsed = Time.unscaledTime - start;
             // Unscaled time is used because StopTime drives timeScale to zero at the same time,
             // and scaled time would freeze these fades.
-            float normalisedTime = Mathf.Clamp(elapsed / alphaFadeSeconds * Time.unscaledDeltaTime, 0f, 1f);
+            float normalisedTime = Mathf.Clamp(elapsed / alphaFadeSeconds, 0f, 1f);
             cg.alpha = Mathf.Lerp(cg.alpha, 1f, normalisedTime);
             yield return 0;
         }
@@ -42,7 +42,7 @@ public class WinScreenBehaviour : MonoBehaviour {
         while (black.alpha != 1)
         {
             float elapsed = Time.unscaledTime - start;
-            float normalisedTime = Mathf.Clamp(elapsed / alphaFadeSeconds * Time.unscaledDeltaTime, 0f, 1f);
+            float normalisedTime = Mathf.Clamp(elapsed / alphaFadeSeconds, 0f, 1f);
             black.alpha = Mathf.Lerp(black.alpha, 1f, normalisedTime);
             yield return 0;
         }
@@ -50,7 +50,7 @@ public class WinScreenBehaviour : MonoBehaviour {
         while (context.alpha != 1)
         {
             float elapsed = Time.unscaledTime - start;
-            float normalisedTime = Mathf.Clamp(elapsed / alphaFadeSeconds * Time.unscaledDeltaTime, 0f, 1f);
+            float normalisedTime = Mathf.Clamp(elapsed / alphaFadeSeconds, 0f, 1f);
             context.alpha = Mathf.Lerp(context.alpha, 1f, normalisedTime);
             yield return 0;
         }
@@ -59,7 +59,7 @@ public class WinScreenBehaviour : MonoBehaviour {
         while (panel.alpha != 1)
         {
             float elapsed = Time.unscaledTime - start;
-            float normalisedTime = Mathf.Clamp(elapsed / alphaFadeSeconds * Time.unscaledDeltaTime, 0f, 1f);
+            float normalisedTime = Mathf.Clamp(elapsed / alphaFadeSeconds, 0f, 1f);
             panel.alpha = Mathf.Lerp(panel.alpha, 1f, normalisedTime);
             yield return 0;
         }
@@ -76,7 +76,7 @@ public class WinScreenBehaviour : MonoBehaviour {
         while (Time.timeScale != 0)
         {
             float elapsed = Time.unscaledTime - start;
-            float normalisedTime = Mathf.Clamp(elapsed / alphaFadeSeconds * Time.unscaledDeltaTime, 0f, 1f);
+            float normalisedTime = Mathf.Clamp(elapsed / alphaFadeSeconds, 0f, 1f);
             Time.timeScale = Mathf.Lerp(Time.timeScale, 0f, normalisedTime);
             yield return 0;
         }

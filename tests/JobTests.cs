@@ -55,7 +55,8 @@ public class JobTests : SceneTests
     public void DeathStopsTimeAndShowsTheScreen()
     {
         scene.Player.Damage(100);
-        Frames(2000);
+        // Each layer fades in alphaFadeSeconds (0.1 s), so all is done within a second.
+        Frames(60);
         Assert.Equal(0, Time.timeScale);
         Assert.All(scene.Death, g => Assert.Equal(1, g.alpha));
         Assert.True(scene.Death[0].interactable);
@@ -65,7 +66,7 @@ public class JobTests : SceneTests
     public void WinStopsTimeAndShowsTheScreen()
     {
         scene.Player.Win = true;
-        Frames(2000);
+        Frames(60);
         Assert.Equal(0, Time.timeScale);
         Assert.All(scene.Win, g => Assert.Equal(1, g.alpha));
         Assert.True(scene.Win[0].interactable && scene.Win[0].blocksRaycasts);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -55,6 +56,9 @@ public class RuleTests : SceneTests
     [Fact]
     public void DialogCodesChangeTimingAndAreNotShown()
     {
+        // Codes are read the same on a machine whose decimal separator is a comma.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         scene.Typer.SetDialog("Ann", "{delay=0}ab{color=red}c{endDelay=0.5}", null, 5f, 100f);
         scene.Typer.ShowDialog();
         Frames(40);
@@ -62,6 +66,7 @@ public class RuleTests : SceneTests
         Assert.Equal(1, scene.Dialog.alpha);
         Frames(40);
         Assert.Equal(0, scene.Dialog.alpha);
+        CultureInfo.CurrentCulture = culture;
     }
 
     [Fact]
