@@ -23,7 +23,7 @@ public class WinScreenBehaviour : MonoBehaviour {
     [SerializeField]
     private float alphaFadeSeconds = 0.1f;
 
-    private IEnumerator EnableDeathScreen()
+    private IEnumerator EnableWinScreen()
     {
         activated = true;
         float start = Time.unscaledTime;
@@ -102,7 +102,7 @@ public class WinScreenBehaviour : MonoBehaviour {
 		if (player.Win && !activated)
         {
             StartCoroutine("StopTime");
-            StartCoroutine("EnableDeathScreen");
+            StartCoroutine("EnableWinScreen");
         }
         
 	}
