@@ -165,13 +165,11 @@ public class TextTyper : MonoBehaviour
                                 // Codes use a dot on any locale; float.Parse throws on text that
                                 // isn't a number, which stops the coroutine with the panel still
                                 // visible.
-                                float tmpDelay = float.Parse(value, CultureInfo.InvariantCulture);
-                                this.letterPause = tmpDelay;
+                                this.letterPause = float.Parse(value, CultureInfo.InvariantCulture);
                                 break;
 
                             case "endDelay":
-                                float tmpEndDelay = float.Parse(value, CultureInfo.InvariantCulture);
-                                this.endDelay = tmpEndDelay;
+                                this.endDelay = float.Parse(value, CultureInfo.InvariantCulture);
                                 break;
                             default:
                                 break;
